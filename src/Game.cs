@@ -106,7 +106,7 @@ public class Game:MScene {
 			if (complete){
 				MApplication.instance.profile.setStars(MApplication.instance.currentLevel,stars);
 				// Raising levels unlocks the next tile in the level grid.
-				MApplication.instance.profile.levels = MApplication.instance.currentLevel +1;
+				MApplication.instance.profile.levels = Mathf.Max(MApplication.instance.profile.levels, MApplication.instance.currentLevel +2);
 			}
 			flagComplete = true;
 		}

@@ -1,0 +1,3 @@
+// The music's object is kept across scenes, so the track plays on from one scene to the next.
+public class MMusic : MSound {
+}

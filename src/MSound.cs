@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MSound : MonoBehaviour {
+	public void play() {
+		audio.Play();
+	}
+}
