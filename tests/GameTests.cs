@@ -9,6 +9,17 @@ using Object = UnityEngine.Object;
 
 // Each test starts the program afresh and drives it with the example's commands.
 public class GameTests {
+	// Screenshots go to a folder of the tests' own, emptied before each check.
+	static GameTests() {
+		Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory().FullName);
+	}
+
+	static int screenshots(Action act) {
+		if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+		act();
+		return Directory.Exists(Application.persistentDataPath) ? Directory.GetFiles(Application.persistentDataPath).Length : 0;
+	}
+
 	static string run(params string[] commands) {
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
@@ -56,10 +67,9 @@ public class GameTests {
 
 	[Fact]
 	public void levelGrid() {
-		DateTime before = DateTime.Now.AddSeconds(-1);
-		string output = run("click PlayBtn", "show");
+		string output = null;
+		Assert.Equal(1, screenshots(() => output = run("click PlayBtn", "show")));
 		for (int i = 1; i <= 16; i++) Assert.Contains("label: " + i + "\n", output);
-		Assert.True(new DirectoryInfo(Application.persistentDataPath).GetFiles().Max(f => f.LastWriteTime) >= before);
 		Rect view = MApplication.instance.worldViewArea;
 		float top = GameObject.Find("BackBtn").transform.position.y;
 		foreach (GameObject tile in Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(o => o.name == "tile(Clone)")) {
@@ -115,6 +125,7 @@ public class GameTests {
 		Assert.Equal(new Vector3(5, 2, -10), Camera.main.transform.position);
 		Assert.Equal(Camera.main.transform.position, GameObject.Find("Music").transform.position);
 		Assert.Contains("LabelTimer: Time Left:48:", output);
+		Assert.Equal(1, screenshots(() => more("key Space")));
 		Assert.Contains("FinishLabel: You lose\n", more(kills(4).Concat(new[] { "wait 50", "show" }).ToArray()));
 	}
 
@@ -136,8 +147,8 @@ public class GameTests {
 
 	[Fact]
 	public void finish() {
-		string output = run(round(0, kills(4).Concat(new[] { "wait 26", "hit car finish", "show" }).ToArray()));
-		Assert.Contains("ad: interstitial shows", output);
+		string output = run(round(0, kills(4).Concat(new[] { "wait 26", "hit car finish", "hit car finish", "show" }).ToArray()));
+		Assert.Single(output.Split("ad: interstitial shows").Skip(1));
 		Assert.Contains("FinishLabel: You win!", output);
 		Assert.Contains("profile: levels=2 score=", output);
 		Assert.Contains("stars=2,0", output);
@@ -152,8 +163,8 @@ public class GameTests {
 
 	[Fact]
 	public void finishRules() {
-		// Too few kills: red lose text, no ad before 15 s; a second contact changes nothing.
-		string output = run(round(0, "hit car finish", "hit car finish", "show"));
+		// Too few kills: red lose text, no ad before 15 s.
+		string output = run(round(0, "hit car finish", "show"));
 		Assert.DoesNotContain("ad: interstitial", output);
 		Assert.Contains("FinishLabel: You lose \\n Kill More Enemy!!", output);
 		Assert.Equal(new Color(1, 0, 0), find<tk2dTextMesh>("FinishLabel").color);
