@@ -72,8 +72,9 @@ namespace UnityEngine {
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
 			// Start, once, before an object's first frame; objects made by a Start start in the same frame.
-			while (behaviours().Any(b => !b.started)) {
-				foreach (MonoBehaviour b in behaviours().Where(b => !b.started)) {
+			List<MonoBehaviour> fresh;
+			while ((fresh = behaviours().FindAll(b => !b.started)).Count > 0) {
+				foreach (MonoBehaviour b in fresh) {
 					wake(b.gameObject);
 					b.started = true;
 					call(b, "Start");
