@@ -138,9 +138,6 @@ namespace UnityEngine {
 		public Transform transform {
 			get { return gameObject.transform; }
 		}
-		public string tag {
-			get { return gameObject.tag; }
-		}
 		public bool active {
 			get { return gameObject.active; }
 			set { gameObject.active = value; }
