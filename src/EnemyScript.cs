@@ -76,6 +76,7 @@ public class EnemyScript : MonoBehaviour
 			// Turning off the collider stops later contacts from creating another zombie during
 			// the 2-second delay before removal.
 			collider2D.enabled = false;		//コライダーを無効にする
+			CancelInvoke ("createBullet");	// A shot still pending would reset the death animation.
 			GetComponent<Animator>().SetInteger("state", 2);  //アニメーションを消すアニメーションに移行
 			GetComponent<SpriteRenderer>().sprite =null;//エネミーのスプライトを消す
 			rigidbody2D.velocity = new Vector2 (0, 0);		//速度を0に

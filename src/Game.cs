@@ -103,7 +103,7 @@ public class Game:MScene {
 				}
 				ShowFinish(Localization.getText(complete ? "win" : "lose"));
 			}
-			if (complete){
+			if (complete && score>=needAlienToFinish){
 				MApplication.instance.profile.setStars(MApplication.instance.currentLevel,stars);
 				// Raising levels unlocks the next tile in the level grid.
 				MApplication.instance.profile.levels = Mathf.Max(MApplication.instance.profile.levels, MApplication.instance.currentLevel +2);

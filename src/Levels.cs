@@ -73,7 +73,7 @@ public class Levels:MScene {
 				GameObject obj = btns[i * cols + j];
 				MButton btn = (MButton)obj.GetComponent(typeof(MButton));
 				btn.x = MApplication.instance.worldViewArea.x + w * (j + 0.5f);
-				btn.y = MApplication.instance.worldViewArea.yMax - yy - h * (i + 0.5f);
+				btn.y = MApplication.instance.worldViewArea.yMax - yy - h * (i + 0.5f)+0.1f;
 			}
 		}
 	}

@@ -27,7 +27,9 @@ public class PlayerScript : MonoBehaviour {
 		avtomatBtn.onDown = delegate(MButton a) {
 			flagAvtomatAttack = true;
 			// The first shot fires 0.1 s after press. createAvtomatBullet then re-invokes itself
-			// every 0.1 s until release or cancel clears the flag.
+			// every 0.1 s until release or cancel clears the flag. A chain left from a quick
+			// release is cancelled, so only one runs.
+			CancelInvoke ("createAvtomatBullet");
 			Invoke ("createAvtomatBullet", 0.1f);
 			
 		};
@@ -65,8 +67,9 @@ public class PlayerScript : MonoBehaviour {
 		Vector3 createBulletPosVect = createRocketPos.transform.position;
 		GameObject bull= Instantiate (rocketBullet, createBulletPosVect, new Quaternion(0, 0, 0, 0)) as GameObject;
 		bull.GetComponent<MSprite> ().rotation = GetComponent<MSprite> ().rotation + rpg.GetComponent<MSprite> ().rotation;
-		// Degrees to radians: a 90° launcher gives a = π/2 and a force of (0, 500).
-		float a = rpg.GetComponent<MSprite> ().rotation/180*Mathf.PI;
+		// Degrees to radians, along the rocket's own rotation (car tilt plus launcher): 90° gives
+		// a = π/2 and a force of (0, 500).
+		float a = bull.GetComponent<MSprite> ().rotation/180*Mathf.PI;
 		int speed = 500;
 		bull.rigidbody2D.AddForce (new Vector2 (speed*Mathf.Cos (a),speed*Mathf.Sin (a)));
 		Destroy (bull, 3);
@@ -83,7 +86,7 @@ public class PlayerScript : MonoBehaviour {
 			Vector3 createBulletPosVect = createBulletPos.transform.position;
 			GameObject bull= Instantiate (avtomatBullet, createBulletPosVect, new Quaternion(0, 0, 0, 0)) as GameObject;
 		bull.GetComponent<MSprite> ().rotation = GetComponent<MSprite> ().rotation + gun.GetComponent<MSprite> ().rotation;
-		float b = gun.GetComponent<MSprite> ().rotation/180*Mathf.PI;
+		float b = bull.GetComponent<MSprite> ().rotation/180*Mathf.PI;
 		int speed = 1000;
 		bull.rigidbody2D.AddForce (new Vector2 (speed*Mathf.Cos (b),speed*Mathf.Sin (b)));
 		Invoke ("createAvtomatBullet", 0.1f);

@@ -51,6 +51,11 @@ public class GameTests {
 		return Object.FindObjectsOfType(typeof(GameObject)).Count(o => o.name == name);
 	}
 
+	static float heading(string name) {
+		Vector2 v = GameObject.Find(name).rigidbody2D.velocity;
+		return Mathf.Atan2(v.y, v.x) * 180 / Mathf.PI;
+	}
+
 	static MProfile profile {
 		get { return MApplication.instance.profile; }
 	}
@@ -163,15 +168,15 @@ public class GameTests {
 
 	[Fact]
 	public void finishRules() {
-		// Too few kills: red lose text, no ad before 15 s.
+		// Too few kills: red lose text, no ad before 15 s, nothing saved or unlocked.
 		string output = run(round(0, "hit car finish", "show"));
 		Assert.DoesNotContain("ad: interstitial", output);
 		Assert.Contains("FinishLabel: You lose \\n Kill More Enemy!!", output);
 		Assert.Equal(new Color(1, 0, 0), find<tk2dTextMesh>("FinishLabel").color);
-		Assert.Contains("stars=3,0", output);
+		Assert.Contains("profile: levels=1 score=0 stars=0,0", output);
 		// Finishing an earlier level keeps later ones open; the popup's menu opens Menu.
 		profile.levels = 5;
-		more("key Escape", "click PlayBtn", "click tile(Clone):0", "wait 45", "hit car finish");
+		more(new[] { "key Escape", "click PlayBtn", "click tile(Clone):0", "wait 0.2" }.Concat(kills(4)).Concat(new[] { "wait 45", "hit car finish" }).ToArray());
 		Assert.Equal(5, profile.levels);
 		Assert.Equal(0, profile.getStars(0));
 		Assert.Contains("load: Menu", more("click MenuBtn"));
@@ -189,9 +194,15 @@ public class GameTests {
 		Assert.Equal(45, GameObject.Find("rocket(Clone)").transform.rotation.eulerAngles.z, 3);
 		more("wait 3.1", "click RocketBtn");
 		Assert.Equal(0, count("rocket(Clone)"));
+		// On a tilted car shots fly where they point, and a quick release and press keeps one chain.
+		find<MSprite>("car").rotation = 20;
 		more("wait 7", "click RocketBtn");
 		Assert.Equal(1, count("rocket(Clone)"));
+		Assert.Equal(65, heading("rocket(Clone)"), 1);
 		Assert.Equal(7.2f, Camera.main.orthographicSize, 1);
+		more("down GunBtn", "up GunBtn", "down GunBtn", "wait 0.35");
+		Assert.Equal(3, count("bullet(Clone)"));
+		Assert.Equal(30, heading("bullet(Clone)"), 1);
 	}
 
 	[Fact]

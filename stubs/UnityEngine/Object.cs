@@ -206,5 +206,8 @@ namespace UnityEngine {
 		public void Invoke(string methodName, float time) {
 			Host.invokes.Add((this, methodName, Time.time + time));
 		}
+		public void CancelInvoke(string methodName) {
+			Host.invokes.RemoveAll(i => i.behaviour == this && i.method == methodName);
+		}
 	}
 }
