@@ -176,7 +176,8 @@ public class GameTests {
 		Assert.Contains("profile: levels=1 score=0 stars=0,0", output);
 		// Finishing an earlier level keeps later ones open; the popup's menu opens Menu.
 		profile.levels = 5;
-		more(new[] { "key Escape", "click PlayBtn", "click tile(Clone):0", "wait 0.2" }.Concat(kills(4)).Concat(new[] { "wait 45", "hit car finish" }).ToArray());
+		more("key Escape");
+		more(round(0, kills(4).Concat(new[] { "wait 45", "hit car finish" }).ToArray()));
 		Assert.Equal(5, profile.levels);
 		Assert.Equal(0, profile.getStars(0));
 		Assert.Contains("load: Menu", more("click MenuBtn"));
