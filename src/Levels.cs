@@ -30,7 +30,7 @@ public class Levels:MScene {
 				float x = MApplication.instance.worldViewArea.x + w * (j + 0.5f);
 				float y = MApplication.instance.worldViewArea.yMax - yy - h * (i + 0.5f)+0.1f;
 				GameObject obj = (GameObject)GameObject.Instantiate(tile, new Vector3(x, y, 0), Quaternion.identity);
-				MLevelButton btn = (MLevelButton)obj.GetComponent(typeof(MLevelButton));
+				MLevelButton btn = obj.GetComponent<MLevelButton>();
 				btn.scaleX = btn.scaleX*GameObject.Find("Back").GetComponent<MSprite>().scaleX*0.8f;
 				btn.scaleY = btn.scaleY*GameObject.Find("Back").GetComponent<MSprite>().scaleY*0.8f;
 				// Levels are numbered row by row. With 4 columns, row 1 column 2 is level 6,
@@ -53,7 +53,7 @@ public class Levels:MScene {
 				} else {
 					btn.enable = false;
 				}
-				tk2dTextMesh txt = (tk2dTextMesh)obj.GetComponentInChildren(typeof(tk2dTextMesh));
+				tk2dTextMesh txt = obj.GetComponentInChildren<tk2dTextMesh>();
 				txt.text = (i*cols + j + 1).ToString();
 				btns.Add(obj);
 			}
@@ -71,7 +71,7 @@ public class Levels:MScene {
 			for (int j = 0; j < cols; j++) {
 				// This relies on btns holding raws * cols buttons in the same row-major order.
 				GameObject obj = btns[i * cols + j];
-				MButton btn = (MButton)obj.GetComponent(typeof(MButton));
+				MButton btn = obj.GetComponent<MButton>();
 				btn.x = MApplication.instance.worldViewArea.x + w * (j + 0.5f);
 				btn.y = MApplication.instance.worldViewArea.yMax - yy - h * (i + 0.5f)+0.1f;
 			}

@@ -35,7 +35,7 @@ public class MFinish : MPopup
 		menuBtn.renderer.sortingLayerName = "popup";
 		resumeBtn.renderer.sortingLayerName = "popup";
 		replayBtn.renderer.sortingLayerName = "popup";
-		MSprite s = back.GetComponent (typeof(MSprite)) as MSprite;		
+		MSprite s = back.GetComponent<MSprite> ();		
 		s.scaleX = s.scaleY = 1f;
 		Vector3 p = transform.position;
 		p.x = 0;

@@ -38,7 +38,7 @@ public class MPause : MonoBehaviour
 		menuBtn.renderer.sortingLayerName = "popup";
 		resumeBtn.renderer.sortingLayerName = "popup";
 		replayBtn.renderer.sortingLayerName = "popup";
-		MSprite s = back.GetComponent (typeof(MSprite)) as MSprite;		
+		MSprite s = back.GetComponent<MSprite> ();		
 		s.scaleX = s.scaleY = 1f;
 		// Centres the popup in x and y but keeps its z.
 		Vector3 p = transform.position;

@@ -81,17 +81,11 @@ namespace UnityEngine {
 			components.Add(c);
 			return c;
 		}
-		public Component GetComponent(Type type) {
-			return components.Find(type.IsInstanceOfType);
-		}
 		public T GetComponent<T>() where T : Component {
-			return (T)GetComponent(typeof(T));
-		}
-		public Component GetComponentInChildren(Type type) {
-			return GetComponent(type) ?? transform.children.Select(c => c.gameObject.GetComponentInChildren(type)).FirstOrDefault(c => c != null);
+			return (T)components.Find(c => c is T);
 		}
 		public T GetComponentInChildren<T>() where T : Component {
-			return (T)GetComponentInChildren(typeof(T));
+			return GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 		}
 		public Rigidbody2D rigidbody2D {
 			get { return GetComponent<Rigidbody2D>(); }
