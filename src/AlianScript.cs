@@ -17,7 +17,7 @@ public class AlianScript : MonoBehaviour {
 						// enemy again.
 						collider2D.enabled = false;
 						GetComponent<SpriteRenderer> ().sprite = null;
-						rigidbody2D.velocity = new Vector2 (0, 0);
+						rigidbody2D.velocity = Vector2.zero;
 						rigidbody2D.gravityScale = 0;
 						rigidbody2D.angularVelocity = 0;
 						GetComponent<SpriteRenderer> ().sprite = null;

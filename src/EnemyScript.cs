@@ -52,7 +52,7 @@ public class EnemyScript : MonoBehaviour
 		GameObject go;	//ゲームオブジェクトを作る
 		go = Instantiate (enemyBullet, createPos, new Quaternion (0, 0, 0, 0))as GameObject;	//ゲームオブジェクトを作成
 		// Radians to degrees, so an angle of π/2 gives a rotation of 90.
-		go.transform.rotation = Quaternion.Euler (0f, 0f, angle * 180 / 3.1415927f);//発射位置変更
+		go.transform.rotation = Quaternion.Euler (0f, 0f, angle * 180 / Mathf.PI);//発射位置変更
 		go.rigidbody2D.AddForce (new Vector2 (600 * Mathf.Cos (angle), 600 * Mathf.Sin (angle)));//AddForceメソッドで発射
 		GetComponent<Animator>().SetInteger("state", 0);    //元のアニメーションに戻す	
 	}
@@ -79,7 +79,7 @@ public class EnemyScript : MonoBehaviour
 			CancelInvoke ("createBullet");	// A shot still pending would reset the death animation.
 			GetComponent<Animator>().SetInteger("state", 2);  //アニメーションを消すアニメーションに移行
 			GetComponent<SpriteRenderer>().sprite =null;//エネミーのスプライトを消す
-			rigidbody2D.velocity = new Vector2 (0, 0);		//速度を0に
+			rigidbody2D.velocity = Vector2.zero;		//速度を0に
 			rigidbody2D.gravityScale = 0;					//自由落下を防ぐ
 			rigidbody2D.angularVelocity = 0;				//回転速度を防ぐ
 			Instantiate (Resources.Load ("Components/zombi"), transform.position, new Quaternion (0, 0, 0, 0));//ゾンビを生成

@@ -41,7 +41,7 @@ public class Game:MScene {
 		Invoke("kostyl",0.1f);
 		// An interstitial may show only after 15 seconds of play.
 		Invoke("showAdToTrue",15);
-		GameObject.Find("LabelAlian").GetComponent<tk2dTextMesh>().color = new Color(1,0,0);
+		GameObject.Find("LabelAlian").GetComponent<tk2dTextMesh>().color = Color.red;
 	}
 	bool flagShowAd;
 	void showAdToTrue(){
@@ -96,7 +96,7 @@ public class Game:MScene {
 			// Here score is enemies killed, not the bonus score.
 			if (score<needAlienToFinish){
 				ShowFinish(Localization.getText("You lose \n Kill More Enemy!!"));
-				finish.GetComponentInChildren<MFinish>().label.color = new Color(1f,0f,0f);
+				finish.GetComponentInChildren<MFinish>().label.color = Color.red;
 			}else{
 				if (complete){
 					finish.GetComponent<MFinish>().showStar(stars);

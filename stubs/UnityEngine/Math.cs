@@ -80,6 +80,7 @@ namespace UnityEngine {
 			this.b = b;
 			this.a = a;
 		}
+		public static readonly Color red = new Color(1, 0, 0);
 	}
 
 	public struct Rect {
