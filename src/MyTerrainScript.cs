@@ -18,7 +18,6 @@ public class MyTerrainScript : MonoBehaviour {
 		}
 		dicorateRange = 20;
 		t.UpdateCollider();
-		Vector2[] currentcurvature = GetComponent<EdgeCollider2D>().points; 
 	}
 
 	void Update(){

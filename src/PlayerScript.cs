@@ -64,8 +64,7 @@ public class PlayerScript : MonoBehaviour {
 	}
 	void createRocket(){
 		gunsController.GetComponent<Animator>().SetInteger("state",2);
-		Vector3 createBulletPosVect = createRocketPos.transform.position;
-		GameObject bull= Instantiate (rocketBullet, createBulletPosVect, new Quaternion(0, 0, 0, 0)) as GameObject;
+		GameObject bull= Instantiate (rocketBullet, createRocketPos.transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
 		bull.GetComponent<MSprite> ().rotation = GetComponent<MSprite> ().rotation + rpg.GetComponent<MSprite> ().rotation;
 		// Degrees to radians, along the rocket's own rotation (car tilt plus launcher): 90° gives
 		// a = π/2 and a force of (0, 500).
@@ -83,8 +82,7 @@ public class PlayerScript : MonoBehaviour {
 	void createAvtomatBullet(){
 		gunsController.GetComponent<Animator>().SetInteger("state",1);
 	if (flagAvtomatAttack) {
-			Vector3 createBulletPosVect = createBulletPos.transform.position;
-			GameObject bull= Instantiate (avtomatBullet, createBulletPosVect, new Quaternion(0, 0, 0, 0)) as GameObject;
+			GameObject bull= Instantiate (avtomatBullet, createBulletPos.transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
 		bull.GetComponent<MSprite> ().rotation = GetComponent<MSprite> ().rotation + gun.GetComponent<MSprite> ().rotation;
 		float b = bull.GetComponent<MSprite> ().rotation/180*Mathf.PI;
 		int speed = 1000;

@@ -27,9 +27,7 @@ public class TerrainRandomScript : MonoBehaviour {
 		t.CapTextureTiling = t.Width;
 		t.CreateTerrain();
 		t.RandomizeTerrain();
-		Vector3 gtpos = GameObject.Find("startTerrain").transform.position;
-		TerrainEditor2D t2 = GameObject.Find("startTerrain").GetComponent<TerrainEditor2D>();
-		gameObject.transform.position = new Vector3(10f,-25f, gtpos.z);
+		gameObject.transform.position = new Vector3(10f,-25f, GameObject.Find("startTerrain").transform.position.z);
 		// An enemy is spawned every dicorateRange collider points. That is every 41 points at
 		// level 0 and every 31 at level 5.
 		dicorateRange = 41 - MApplication.instance.currentLevel*2;
@@ -49,7 +47,7 @@ public class TerrainRandomScript : MonoBehaviour {
 				// above point i.
 				Vector2 vec2 = currentcurvature[Random.Range(i,i+1)];
 				Vector3 newVec2 =  new Vector3(vec2.x+transform.position.x,vec2.y+transform.position.y+6,1);
-				GameObject pf =  (GameObject)Instantiate(enemy,newVec2,new Quaternion(0,0,0,0));
+				Instantiate(enemy,newVec2,new Quaternion(0,0,0,0));
 			}
 		}
 		// A zero count only refreshes the score label with the stored profile score.
