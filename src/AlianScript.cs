@@ -35,8 +35,8 @@ public class AlianScript : MonoBehaviour {
 		position.x++;
 		// The int bound excludes 7 and is redrawn each pass; 2 to 6 coins spawn.
 		for (int i=0; i<Random.Range (2, 7); i++) {
-			GameObject t = Instantiate (bonus, position, new Quaternion (0, 0, 0, 0)) as GameObject;
-			t.rigidbody2D.AddForce (new Vector2 (Random.Range (0, 100), Random.Range (50, 100)));
+			GameObject coin = Instantiate (bonus, position, new Quaternion (0, 0, 0, 0)) as GameObject;
+			coin.rigidbody2D.AddForce (new Vector2 (Random.Range (0, 100), Random.Range (50, 100)));
 		}
 	}
 	

@@ -17,15 +17,15 @@ public class CFX_MyScript : MonoBehaviour {
 		}
 	}
 	public void play(){
-		ParticleSystem pr = GetComponent<ParticleSystem>();
-		if (pr!=null){
-			pr.Play();
+		ParticleSystem particles = GetComponent<ParticleSystem>();
+		if (particles!=null){
+			particles.Play();
 		}
 		// Direct children's particle systems are started along with this one.
 		for (int i=0;i<transform.GetChildCount();i++){
-			ParticleSystem e = transform.GetChild(i).GetComponent<ParticleSystem>();
-			if (e!=null){
-				e.Play();
+			ParticleSystem childParticles = transform.GetChild(i).GetComponent<ParticleSystem>();
+			if (childParticles!=null){
+				childParticles.Play();
 			}
 		}
 	}

@@ -17,7 +17,7 @@ public class Game:MScene {
 	int fireFingerId;
 	public GameObject[] cars;
 	private float lastTime;
-	private Vector3 vec3;
+	private Vector3 cameraVelocity;
 	
 	protected override void InitGui() {
 		base.InitGui();
@@ -38,7 +38,7 @@ public class Game:MScene {
 		finish.active = false;
 		// Enemies are counted after a short delay because the order of Start calls between objects
 		// is not fixed.
-		Invoke("kostyl",0.1f);
+		Invoke("countEnemies",0.1f);
 		// An interstitial may show only after 15 seconds of play.
 		Invoke("showAdToTrue",15);
 		GameObject.Find("LabelAlian").GetComponent<tk2dTextMesh>().color = Color.red;
@@ -47,7 +47,7 @@ public class Game:MScene {
 	void showAdToTrue(){
 		flagShowAd = true;
 	}
-	void kostyl(){
+	void countEnemies(){
 		maxAlien = GameObject.FindGameObjectsWithTag("Enemy").Length;
 		// Winning needs half the enemies, using integer division, so 7 enemies need 3.
 		needAlienToFinish = maxAlien/2;
@@ -112,10 +112,10 @@ public class Game:MScene {
 		}
 	}
 
-	private float redtmp =1f;
+	private float labelRed =1f;
 	private int maxAlien;
 	private float needAlienToFinish;
-	private float greentmp ;
+	private float labelGreen ;
 	public void recountScore(int count){
 		MApplication.instance.profile.score += count;
 		GameObject.Find("LabelScore").GetComponent<tk2dTextMesh>().text = "x"+MApplication.instance.profile.score.ToString();	
@@ -125,12 +125,12 @@ public class Game:MScene {
 		if (count!=0){
 			// Each kill shifts the label from red to green in needAlienToFinish steps. With 3
 			// needed, red goes 1, 0.67, 0.33, 0.
-			redtmp -= 1f/needAlienToFinish;
-			if (redtmp<0){redtmp = 0;}
-			greentmp +=1f/needAlienToFinish;
-			if (greentmp>1){greentmp = 1;}
+			labelRed -= 1f/needAlienToFinish;
+			if (labelRed<0){labelRed = 0;}
+			labelGreen +=1f/needAlienToFinish;
+			if (labelGreen>1){labelGreen = 1;}
 		}
-		GameObject.Find("LabelAlian").GetComponent<tk2dTextMesh>().color = new Color(redtmp,greentmp,0);
+		GameObject.Find("LabelAlian").GetComponent<tk2dTextMesh>().color = new Color(labelRed,labelGreen,0);
 		GameObject.Find("LabelAlian").GetComponent<tk2dTextMesh>().text = score.ToString()+"/"+maxAlien.ToString();	
 	}
 	void Update() {
@@ -144,7 +144,7 @@ public class Game:MScene {
 				target.y = cars[0].transform.position.y;
 				// A smooth time of 0 keeps the camera on cars[0] without visible lag, and z is
 				// kept.
-				transform.position = Vector3.SmoothDamp(transform.position,target,ref vec3, 0);
+				transform.position = Vector3.SmoothDamp(transform.position,target,ref cameraVelocity, 0);
 				if (GameObject.Find("Music")!=null){
 					GameObject.Find("Music").transform.position = Camera.main.transform.position;
 				}

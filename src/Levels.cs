@@ -22,13 +22,13 @@ public class Levels:MScene {
 	private void showBtns() {
 		btns = new List<GameObject>();
 		// The top strip is kept for the back button plus 10%.
-		float yy = getButton("BackBtn").height * 1.1f;
+		float topStrip = getButton("BackBtn").height * 1.1f;
 		float w = MApplication.instance.worldViewArea.width / cols;
-		float h = (MApplication.instance.worldViewArea.height - yy) / raws;
+		float h = (MApplication.instance.worldViewArea.height - topStrip) / raws;
 		for (int i = 0; i < raws; i++){ 
 			for (int j = 0; j < cols; j++){
 				float x = MApplication.instance.worldViewArea.x + w * (j + 0.5f);
-				float y = MApplication.instance.worldViewArea.yMax - yy - h * (i + 0.5f)+0.1f;
+				float y = MApplication.instance.worldViewArea.yMax - topStrip - h * (i + 0.5f)+0.1f;
 				GameObject obj = (GameObject)GameObject.Instantiate(tile, new Vector3(x, y, 0), Quaternion.identity);
 				MLevelButton btn = obj.GetComponent<MLevelButton>();
 				btn.scaleX = btn.scaleX*GameObject.Find("Back").GetComponent<MSprite>().scaleX*0.8f;
@@ -36,9 +36,9 @@ public class Levels:MScene {
 				// Levels are numbered row by row. With 4 columns, row 1 column 2 is level 6,
 				// labelled 7.
 				int stars = MApplication.instance.profile.getStars(i * cols + j);
-				int cnum = MApplication.instance.profile.levels;
+				int openLevels = MApplication.instance.profile.levels;
 				// Only levels below profile.levels get stars and handlers. The rest are disabled.
-				if (i * cols + j < cnum){
+				if (i * cols + j < openLevels){
 					btn.SetStars(stars);
 					btn.onClick = delegate(MButton target) {
 						getSound("UpSnd").play();
@@ -64,16 +64,16 @@ public class Levels:MScene {
 	
 	protected override void OnResize() {
 		base.OnResize();
-		float yy = getButton("BackBtn").height * 1.1f;
+		float topStrip = getButton("BackBtn").height * 1.1f;
 		float w = MApplication.instance.worldViewArea.width / cols;
-		float h = (MApplication.instance.worldViewArea.height - yy) / raws;
+		float h = (MApplication.instance.worldViewArea.height - topStrip) / raws;
 		for (int i = 0; i < raws; i++) {
 			for (int j = 0; j < cols; j++) {
 				// This relies on btns holding raws * cols buttons in the same row-major order.
 				GameObject obj = btns[i * cols + j];
 				MButton btn = obj.GetComponent<MButton>();
 				btn.x = MApplication.instance.worldViewArea.x + w * (j + 0.5f);
-				btn.y = MApplication.instance.worldViewArea.yMax - yy - h * (i + 0.5f)+0.1f;
+				btn.y = MApplication.instance.worldViewArea.yMax - topStrip - h * (i + 0.5f)+0.1f;
 			}
 		}
 	}

@@ -67,16 +67,16 @@ public class PlayerScript : MonoBehaviour {
 		GameObject bull= Instantiate (rocketBullet, createRocketPos.transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
 		bull.GetComponent<MSprite> ().rotation = GetComponent<MSprite> ().rotation + rpg.GetComponent<MSprite> ().rotation;
 		// Degrees to radians, along the rocket's own rotation (car tilt plus launcher): 90° gives
-		// a = π/2 and a force of (0, 500).
-		float a = bull.GetComponent<MSprite> ().rotation/180*Mathf.PI;
-		int speed = 500;
-		bull.rigidbody2D.AddForce (new Vector2 (speed*Mathf.Cos (a),speed*Mathf.Sin (a)));
+		// angle = π/2 and a force of (0, 500).
+		float angle = bull.GetComponent<MSprite> ().rotation/180*Mathf.PI;
+		int force = 500;
+		bull.rigidbody2D.AddForce (new Vector2 (force*Mathf.Cos (angle),force*Mathf.Sin (angle)));
 		Destroy (bull, 3);
 		// The animator goes back to idle after 3 s, when the rocket is destroyed.
-		Invoke("returnRpgImgInNull",3);
+		Invoke("returnGunsToIdle",3);
 	
 	}
-	void returnRpgImgInNull(){
+	void returnGunsToIdle(){
 		gunsController.GetComponent<Animator>().SetInteger("state",0);
 	}
 	void createAvtomatBullet(){
@@ -84,9 +84,9 @@ public class PlayerScript : MonoBehaviour {
 	if (flagAvtomatAttack) {
 			GameObject bull= Instantiate (avtomatBullet, createBulletPos.transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
 		bull.GetComponent<MSprite> ().rotation = GetComponent<MSprite> ().rotation + gun.GetComponent<MSprite> ().rotation;
-		float b = bull.GetComponent<MSprite> ().rotation/180*Mathf.PI;
-		int speed = 1000;
-		bull.rigidbody2D.AddForce (new Vector2 (speed*Mathf.Cos (b),speed*Mathf.Sin (b)));
+		float angle = bull.GetComponent<MSprite> ().rotation/180*Mathf.PI;
+		int force = 1000;
+		bull.rigidbody2D.AddForce (new Vector2 (force*Mathf.Cos (angle),force*Mathf.Sin (angle)));
 		Invoke ("createAvtomatBullet", 0.1f);
 			Destroy (bull, 3);
 		}else {

@@ -45,9 +45,9 @@ public class TerrainRandomScript : MonoBehaviour {
 				if (newVec.z==0){newVec.z = -1;}
 				// Random.Range(i, i + 1) on ints always returns i, so each enemy appears 6 units
 				// above point i.
-				Vector2 vec2 = currentcurvature[Random.Range(i,i+1)];
-				Vector3 newVec2 =  new Vector3(vec2.x+transform.position.x,vec2.y+transform.position.y+6,1);
-				Instantiate(enemy,newVec2,new Quaternion(0,0,0,0));
+				Vector2 point = currentcurvature[Random.Range(i,i+1)];
+				Vector3 enemyPos =  new Vector3(point.x+transform.position.x,point.y+transform.position.y+6,1);
+				Instantiate(enemy,enemyPos,new Quaternion(0,0,0,0));
 			}
 		}
 		// A zero count only refreshes the score label with the stored profile score.
