@@ -100,13 +100,11 @@ public class Game:MScene {
 			}else{
 				if (complete){
 					finish.GetComponent<MFinish>().showStar(stars);
+					MApplication.instance.profile.setStars(MApplication.instance.currentLevel,stars);
+					// Raising levels unlocks the next tile in the level grid.
+					MApplication.instance.profile.levels = Mathf.Max(MApplication.instance.profile.levels, MApplication.instance.currentLevel +2);
 				}
 				ShowFinish(Localization.getText(complete ? "win" : "lose"));
-			}
-			if (complete && score>=needAlienToFinish){
-				MApplication.instance.profile.setStars(MApplication.instance.currentLevel,stars);
-				// Raising levels unlocks the next tile in the level grid.
-				MApplication.instance.profile.levels = Mathf.Max(MApplication.instance.profile.levels, MApplication.instance.currentLevel +2);
 			}
 			flagComplete = true;
 		}
